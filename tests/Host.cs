@@ -17,6 +17,9 @@ namespace Tests
 
         static Host()
         {
+            // Values other than the defaults, so that the tests show that they are read.
+            Directory.CreateDirectory("BepInEx/config");
+            File.WriteAllText("BepInEx/config/com.Norletia.REPO.HealDrone.cfg", "[HealDrone]\nItem UI Name = Heal Drone\nTreatment Interval = 1\nhealAmount = 3\nBatteryDrainRate = 1.5\n");
             loadLog = Output(() => Chainloader.LoadPlugins(typeof(REPO_HealDrone.Plugin).Assembly, typeof(Gnomed.GnomedBase).Assembly, typeof(REPO_OpenExtractionWithCart.Plugin).Assembly));
         }
 
