@@ -97,6 +97,16 @@ namespace Tests
         }
 
         [Fact]
+        public void InMultiplayerTheMasterHealsAnotherPlayerHeldByTheDrone()
+        {
+            PhotonNetwork.IsMasterClient = true;
+            (HealDrone drone, PlayerHealth health) = HeldDrone(50, gameMode: 1);
+            drone.GetComponent<ItemDrone>().targetIsLocalPlayer = false;
+            FixedSteps(drone, 55);
+            Assert.Equal(53, health.health);
+        }
+
+        [Fact]
         public void NoHealAtFullHealthWhileEquippedOrOnAClientThatIsNotTheMaster()
         {
             (HealDrone full, PlayerHealth fullHealth) = HeldDrone(100);

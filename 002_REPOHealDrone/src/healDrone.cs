@@ -50,7 +50,7 @@ namespace REPO_HealDrone
                 myPhysGrabObject.OverrideDrag(1f, 0.1f);
                 myPhysGrabObject.OverrideAngularDrag(10f, 0.1f);
                 // 无人机激活情况下 且 吸附玩家时 每隔治疗间隔治疗一次玩家      
-                if (healPlayer && itemDrone.itemActivated && itemDrone.magnetActive && itemDrone.playerAvatarTarget != null && itemDrone.targetIsLocalPlayer)
+                if (healPlayer && itemDrone.itemActivated && itemDrone.magnetActive && itemDrone.playerAvatarTarget != null)
                 {
                     // At the default 50 Hz fixed step with a 2 s interval, 100 steps pass before
                     // one heal of healAmount.
