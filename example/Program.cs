@@ -34,7 +34,7 @@ player.playerHealth = player.gameObject.AddComponent<PlayerHealth>();
 player.playerHealth.maxHealth = 100;
 player.playerHealth.health = 40;
 ItemDrone itemDrone = drone.GetComponent<ItemDrone>();
-itemDrone.itemActivated = itemDrone.magnetActive = itemDrone.targetIsLocalPlayer = true;
+itemDrone.itemActivated = itemDrone.magnetActive = true;
 itemDrone.playerAvatarTarget = player;
 Console.WriteLine($"Player health before the drone: {player.playerHealth.health}/{player.playerHealth.maxHealth}");
 // Ten seconds of fixed steps.

@@ -72,7 +72,6 @@ public class ItemDrone : MonoBehaviour
     public bool itemActivated;
     public bool magnetActive;
     public PlayerAvatar playerAvatarTarget;
-    public bool targetIsLocalPlayer;
 }
 
 public class PlayerAvatar : MonoBehaviour

@@ -35,7 +35,7 @@ namespace Tests
             return point;
         }
 
-        // A first-level drone, started, holding a local player of the given health out of 100.
+        // A first-level drone, started, holding a player of the given health out of 100.
         private static (HealDrone drone, PlayerHealth health) HeldDrone(int health, int gameMode = 0)
         {
             HealDrone drone = Assert.Single(StartLevel(0, gameMode: gameMode));
@@ -45,7 +45,7 @@ namespace Tests
             player.playerHealth.maxHealth = 100;
             player.playerHealth.health = health;
             ItemDrone itemDrone = drone.GetComponent<ItemDrone>();
-            itemDrone.itemActivated = itemDrone.magnetActive = itemDrone.targetIsLocalPlayer = true;
+            itemDrone.itemActivated = itemDrone.magnetActive = true;
             itemDrone.playerAvatarTarget = player;
             return (drone, player.playerHealth);
         }
@@ -97,11 +97,10 @@ namespace Tests
         }
 
         [Fact]
-        public void InMultiplayerTheMasterHealsAnotherPlayerHeldByTheDrone()
+        public void InMultiplayerTheMasterHealsThePlayerHeldByTheDrone()
         {
             PhotonNetwork.IsMasterClient = true;
             (HealDrone drone, PlayerHealth health) = HeldDrone(50, gameMode: 1);
-            drone.GetComponent<ItemDrone>().targetIsLocalPlayer = false;
             FixedSteps(drone, 55);
             Assert.Equal(53, health.health);
         }
