@@ -6,7 +6,6 @@ using BepInEx.Configuration;
 using REPOLib.Modules;
 using static REPOLib.Modules.Items;
 using BepInEx.Logging;
-using System.Collections.Generic;
 using Photon.Pun;
 namespace REPO_HealDrone
 {
@@ -101,14 +100,13 @@ namespace REPO_HealDrone
             if (isFirstLevel)
             {
                 Vector3 truckPos = Vector3.zero;
-                List<LevelPoint> list = new List<LevelPoint>();
 
                 // 遍历关卡路径点,找到卡车所在房间的位置
-                foreach (var item in LevelGenerator.Instance.LevelPathPoints)
+                foreach (var levelPoint in LevelGenerator.Instance.LevelPathPoints)
                 {
-                    if (item.Room.Truck)
+                    if (levelPoint.Room.Truck)
                     {
-                        truckPos = item.transform.position;
+                        truckPos = levelPoint.transform.position;
                         break;
                     }
 
