@@ -36,19 +36,19 @@ namespace REPO_OpenExtractionWithCart
             // Start-room zones get no detector, so they are never pressed by a cart.
             if ((bool)inStartRoomField.GetValue(__instance)) return;
 
-            StaticGrabObject[] array = ((Component)__instance).GetComponentsInChildren<StaticGrabObject>();
+            StaticGrabObject[] grabObjects = __instance.GetComponentsInChildren<StaticGrabObject>();
             GameObject buttonObject = null;
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < grabObjects.Length; i++)
             {
                 // Only the first child whose name begins with "Button" is taken; other grab
                 // objects are skipped.
-                if (((Object)array[i]).name.StartsWith("Button"))
+                if (grabObjects[i].name.StartsWith("Button"))
                 {
-                    buttonObject = ((Component)array[i]).gameObject;
+                    buttonObject = grabObjects[i].gameObject;
                     break;
                 }
             }
-            if ((bool)buttonObject)
+            if (buttonObject)
             {
                 buttonObject.AddComponent<CartCollisionDetector>();
                 Plugin.Log("Added CartCollisionDetector component to extraction zone button");
